@@ -80,9 +80,9 @@ namespace SumatraPDFControlTest
                 {
                     var fileContent = Tools.DecryptToString(bytesFileContent, key, iv);
                     var purchasedEbookDataListLocal = JsonConvert.DeserializeObject<List<PurchasedEbookData>>(fileContent);
-                    lastMerge = Tools.sha256(fileContent);
                     if (!serverDataGeted)
                     {
+                        lastMerge = Tools.sha256(fileContent);
                         downloading = new bool[purchasedEbookDataListLocal.Count];
                         viewPurchasedEbooks(purchasedEbookDataListLocal);
                     }

@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -17,8 +19,9 @@ namespace SumatraPDFControlTest.Tests
         {
             Ui.Run(() =>
             {
+                Globals.Hcode = Globals.Hinfo = null;
                 bool purchasedShown = false;
-                var timer = new Timer { Interval = 100 };
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (sender, e) =>
                 {
                     var main = Application.OpenForms.OfType<MDIParent1>().FirstOrDefault();
@@ -111,7 +114,7 @@ namespace SumatraPDFControlTest.Tests
                 using (Open(out var form))
                 {
                     Ui.Until(() => Tiles(form) != null && Cover(form).Image != null);
-                    Assert.InRange(((System.Drawing.Bitmap)Cover(form).Image).GetPixel(0, 0).A, 120, 135);
+                    Assert.InRange(((Bitmap)Cover(form).Image).GetPixel(0, 0).A, 120, 135);
                 }
                 File.Delete(Content("covers", Book.File_IMG));
                 using (Open(out var form))
@@ -119,7 +122,7 @@ namespace SumatraPDFControlTest.Tests
                     Ui.Until(() => Tiles(form) != null && Cover(form).Image != null);
                 }
             });
-            Assert.True(File.Exists(AppPath(10144) + "/" + StringPool.GetPooledString(9546) + Book.File_IMG));
+            Assert.True(File.Exists(Path.Combine(AppPath(10144), StringPool.GetPooledString(9546) + Book.File_IMG)));
         }
 
         [Fact]
@@ -139,10 +142,10 @@ namespace SumatraPDFControlTest.Tests
                     Ui.Click(Tiles(form)[0]);
                     Ui.Click(Tiles(form)[0]);
                     Ui.Until(() => !Ui.Field<bool[]>(form, "downloading")[0]);
-                    var settled = System.DateTime.Now.AddSeconds(1);
-                    Ui.Until(() => System.DateTime.Now > settled);
+                    var settled = DateTime.Now.AddSeconds(1);
+                    Ui.Until(() => DateTime.Now > settled);
 
-                    Assert.Equal(255, ((System.Drawing.Bitmap)Cover(form).Image).GetPixel(0, 0).A);
+                    Assert.Equal(255, ((Bitmap)Cover(form).Image).GetPixel(0, 0).A);
                 }
                 Assert.Empty(boxes);
             });

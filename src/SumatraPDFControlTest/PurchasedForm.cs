@@ -281,7 +281,7 @@ namespace SumatraPDFControlTest
                 {
                     DirectoryInfo d = Directory.CreateDirectory(Mab_Path);
                 }
-                DownloadProgress(Mab_Path, StringPool.GetPooledString(8360) + purchasedEbookData.productID.ToString(), StringPool.GetPooledString(8124) + purchasedEbookData.productID.ToString() + StringPool.GetPooledString(8465), pb, pictureBox, purchasedEbookData.productID, loadingPB, i);
+                DownloadProgress(Mab_Path, StringPool.GetPooledString(8360) + purchasedEbookData.productID.ToString(), StringPool.GetPooledString(8124) + purchasedEbookData.productID.ToString() + StringPool.GetPooledString(8465), pb, pictureBox, purchasedEbookData.productID, loadingPB, i, btnDownload);
                 btnDownload.Visible = false;
                 loadingPB.Visible = true;
                 return;
@@ -471,8 +471,21 @@ namespace SumatraPDFControlTest
         }
 
         private void DownloadFileCompleted(ProgressBar progressBar,
-         PictureBox pictureBox, string tempDownloadPath, int productId, PictureBox loadingPB, int j, object sender, AsyncCompletedEventArgs e)
+         PictureBox pictureBox, string tempDownloadPath, int productId, PictureBox loadingPB, int j, Button btnDownload, object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                loadingPB.Visible = false;
+                progressBar.Visible = false;
+                btnDownload.Visible = true;
+                downloading[j] = false;
+                if (e.Error != null)
+                {
+                    System.Windows.Forms.MessageBox.Show(StringPool.GetPooledString(9467) + e.Error.Message, StringPool.GetPooledString(4903), MessageBoxButtons.OK,
+                 MessageBoxIcon.None);
+                }
+                return;
+            }
             try
             {
                 string zipPath = Path.Combine(Mab_Path, StringPool.GetPooledString(8124) + productId.ToString() + StringPool.GetPooledString(8465));
@@ -592,13 +605,13 @@ namespace SumatraPDFControlTest
         }
         private void DownloadProgress(string saveFolder, string url, string destFileName,
             ProgressBar progressBar,
-         PictureBox pictureBox, int productId, PictureBox loadingPB, int index)
+         PictureBox pictureBox, int productId, PictureBox loadingPB, int index, Button btnDownload)
         {
             string tempDownloadPath = Path.Combine(saveFolder, destFileName);
             progressBar.Value = 0;
             progressBar.Visible = true;
             WebClient webClient = new WebClient();
-            webClient.DownloadFileCompleted += (o, ee) => DownloadFileCompleted(progressBar, pictureBox, tempDownloadPath, productId, loadingPB, index, o, ee);
+            webClient.DownloadFileCompleted += (o, ee) => DownloadFileCompleted(progressBar, pictureBox, tempDownloadPath, productId, loadingPB, index, btnDownload, o, ee);
             webClient.DownloadProgressChanged += (o, ee) => DownloadProgressChanged(progressBar, o, ee);
             try
             {

@@ -130,15 +130,22 @@ namespace SumatraPDFControlTest.Tests
         {
             SellBook();
             AddCover();
-            string packed = Content("packed");
-            WriteBook(packed);
-            ZipFile.CreateFromDirectory(packed, Content("books", Book.productID.ToString()));
             Ui.Run(() =>
             {
                 var boxes = Ui.CloseMessageBoxes();
                 using (Open(out var form))
                 {
                     Ui.Until(() => Tiles(form) != null && Cover(form).Image != null);
+                    // The server has no package yet: the failure is shown and the tile can be downloaded again.
+                    Ui.Click(Tiles(form)[0]);
+                    Ui.Until(() => !Ui.Field<bool[]>(form, "downloading")[0]);
+                    Assert.Equal(new[] { StringPool.GetPooledString(4903) }, boxes);
+                    Assert.True(Tiles(form)[0].Controls.OfType<Button>().Single().Visible);
+                    boxes.Clear();
+
+                    string packed = Content("packed");
+                    WriteBook(packed);
+                    ZipFile.CreateFromDirectory(packed, Content("books", Book.productID.ToString()));
                     Ui.Click(Tiles(form)[0]);
                     Ui.Click(Tiles(form)[0]);
                     Ui.Until(() => !Ui.Field<bool[]>(form, "downloading")[0]);

@@ -574,7 +574,10 @@ namespace SumatraPDFControlTest
                 }
                 else
                 {
-                    pictureBox.Image = ChangeOpacity(Image.FromFile(Path.Combine(Img_Path, StringPool.GetPooledString(9546) + fileName)), 0.5f);
+                    using (Image image = Image.FromFile(Path.Combine(Img_Path, StringPool.GetPooledString(9546) + fileName)))
+                    {
+                        pictureBox.Image = ChangeOpacity(image, 0.5f);
+                    }
                 }
             }
             else if (imageInFolder)
@@ -666,7 +669,10 @@ namespace SumatraPDFControlTest
             }
             else
             {
-                pictureBox.Image = ChangeOpacity(Image.FromFile(tempDownloadPath), 0.5f);
+                using (Image image = Image.FromFile(tempDownloadPath))
+                {
+                    pictureBox.Image = ChangeOpacity(image, 0.5f);
+                }
             }
             progressBar.Visible = false;
         }

@@ -49,7 +49,7 @@ namespace SumatraPDFControlTest.Tests
             Globals.Filename = Path.GetTempFileName();
             File.WriteAllBytes(Globals.Filename, Encoding.Unicode.GetBytes(text));
 
-            Assert.True(peldaTia.Read_ValidatePlainText());
+            Assert.True(PlainTextReader.Read_ValidatePlainText());
             Assert.StartsWith(text, Globals.Plaintext);
             File.Delete(Globals.Filename);
         }
@@ -62,9 +62,9 @@ namespace SumatraPDFControlTest.Tests
                 var boxes = Ui.CloseMessageBoxes();
                 Globals.Filename = Path.GetTempFileName();
                 File.WriteAllBytes(Globals.Filename, Encoding.Unicode.GetBytes("bad" + StringPool.GetPooledString(10293)));
-                Assert.False(peldaTia.Read_ValidatePlainText());
+                Assert.False(PlainTextReader.Read_ValidatePlainText());
                 File.Delete(Globals.Filename);
-                Assert.False(peldaTia.Read_ValidatePlainText());
+                Assert.False(PlainTextReader.Read_ValidatePlainText());
                 Assert.Equal(2, boxes.Count);
             });
         }

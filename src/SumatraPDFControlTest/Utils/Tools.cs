@@ -6,11 +6,10 @@ using System.IO;
 using System.Windows.Forms;
 
 using AssemblyAttributes;
-using SumatraPDFControlTest.Utils;
 
 namespace SumatraPDFControlTest.Utils
 {
-    public static class peldaTia
+    public static class PlainTextReader
     {
         /// <summary>
         /// Loads Globals.Filename into Globals.Plaintext and returns true only if the header
@@ -21,23 +20,23 @@ namespace SumatraPDFControlTest.Utils
             try
             {
                 UnicodeEncoding uniEncoding = new UnicodeEncoding();
-                int maxX = 137006;
+                int maxBytes = 137006;
 
                 FileStream fsInput = new FileStream(Globals.Filename, FileMode.Open);
 
-                byte[] P = new byte[maxX];
+                byte[] buffer = new byte[maxBytes];
 
-                int R1 = fsInput.Read(P, 0, maxX);
+                int bytesRead = fsInput.Read(buffer, 0, maxBytes);
 
-                // UTF-16 little-endian decoding of the whole buffer. Bytes past R1 stay zero and
+                // UTF-16 little-endian decoding of the whole buffer. Bytes past bytesRead stay zero and
                 // decode as trailing NUL characters, and at most 68503 characters are produced.
-                Globals.Plaintext = new string(uniEncoding.GetChars(P));
+                Globals.Plaintext = new string(uniEncoding.GetChars(buffer));
 
                 fsInput.Close();
             }
             catch
             {
-                DialogResult dr = MessageBox.Show(StringPool.GetPooledString(10170));
+                MessageBox.Show(StringPool.GetPooledString(10170));
                 return false;
             }
 
@@ -45,7 +44,7 @@ namespace SumatraPDFControlTest.Utils
             if (!Globals.Plaintext.Split(new string[] { StringPool.GetPooledString(10293) }, StringSplitOptions.None)[0].Replace(StringPool.GetPooledString(10300), "").Trim().Equals(StringPool.GetPooledString(10315)))
             {
                 // A bad header shows the same message as a failed read.
-                DialogResult dr = MessageBox.Show(StringPool.GetPooledString(10170));
+                MessageBox.Show(StringPool.GetPooledString(10170));
                 return false;
             }
             return true;
@@ -118,9 +117,9 @@ namespace SumatraPDFControlTest.Utils
             // there hash alike.
             Byte[] hashValue = sha256.ComputeHash(Encoding.ASCII.GetBytes(input));
 
-            foreach (Byte x1 in hashValue)
+            foreach (Byte hashByte in hashValue)
             {
-                hash += x1.ToString(StringPool.GetPooledString(10322));
+                hash += hashByte.ToString(StringPool.GetPooledString(10322));
             }
 
             return hash;
@@ -189,8 +188,8 @@ namespace SumatraPDFControlTest.Utils
             {
                 string computerName = Environment.MachineName;
                 string osVer = Environment.OSVersion.ToString();
-                string osVer1 = Environment.OSVersion.Platform.ToString();
-                Globals.Hinfo = computerName + StringPool.GetPooledString(10581) + osVer + StringPool.GetPooledString(10581) + osVer1;
+                string osPlatform = Environment.OSVersion.Platform.ToString();
+                Globals.Hinfo = computerName + StringPool.GetPooledString(10581) + osVer + StringPool.GetPooledString(10581) + osPlatform;
 
             }
             catch { }

@@ -64,7 +64,7 @@ namespace SumatraPDFControlTest
             
         }
 
-        private void Form2_Load(object sender, EventArgs e)
+        private void PurchasedForm_Load(object sender, EventArgs e)
         {
             pnlPurchased1.Visible = true;
 
@@ -110,15 +110,15 @@ namespace SumatraPDFControlTest
             var iv = Tools.sha256(Tools.sha256(key)).Remove(16);
             try
             {
-                var encriptedJsonReversed = Tools.EncryptToBytes(clearJson, key,iv);
-                createAndSavePurchasedFile(encriptedJsonReversed);
+                var encryptedJson = Tools.EncryptToBytes(clearJson, key,iv);
+                createAndSavePurchasedFile(encryptedJson);
             }
             catch
             {
 
             }
         }
-        private bool createAndSavePurchasedFile(byte[] encriptedJsonReversed)
+        private bool createAndSavePurchasedFile(byte[] encryptedJson)
         {
             if (!Directory.Exists(Omr_Path))
             {
@@ -126,18 +126,18 @@ namespace SumatraPDFControlTest
             }
             try
             {
-                File.WriteAllBytes(Path.Combine(Omr_Path,StringPool.GetPooledString(7965)), encriptedJsonReversed);
+                File.WriteAllBytes(Path.Combine(Omr_Path,StringPool.GetPooledString(7965)), encryptedJson);
             }
             catch
             {
                 Thread.Sleep(1000);
                 try
                 {
-                    File.WriteAllBytes(Path.Combine(Omr_Path, StringPool.GetPooledString(7965)), encriptedJsonReversed);
+                    File.WriteAllBytes(Path.Combine(Omr_Path, StringPool.GetPooledString(7965)), encryptedJson);
                     Thread.Sleep(3000);
                     try
                     {
-                        File.WriteAllBytes(Path.Combine(Omr_Path, StringPool.GetPooledString(7965)), encriptedJsonReversed);
+                        File.WriteAllBytes(Path.Combine(Omr_Path, StringPool.GetPooledString(7965)), encryptedJson);
                     }
                     catch
                     {
@@ -227,11 +227,11 @@ namespace SumatraPDFControlTest
             for (int i = 0; i < purchasedEbookDataList.Count; i++)
             {
                 ProgressBar pb;
-                pnlEbooks[i]= create1Ebook();
+                pnlEbooks[i]= createEbookPanel();
                 Label lblEbookTitle = createEbookTitle(purchasedEbookDataList[i].Title, pnlEbooks[i].Width);
-                pb = create1Progress3(pnlEbooks[i].Width,i);
+                pb = createProgressBar(pnlEbooks[i].Width,i);
                 pnlEbooks[i].Controls.Add(pb);
-                PictureBox pictureBox = create1Image3(purchasedEbookDataList[i].File_IMG, pnlEbooks[i].Width,i,purchasedEbookDataList[i].productID);
+                PictureBox pictureBox = createCoverImage(purchasedEbookDataList[i].File_IMG, pnlEbooks[i].Width,i,purchasedEbookDataList[i].productID);
                 pnlEbooks[i].Controls.Add(pictureBox);
                 pnlEbooks[i].Controls.Add(lblEbookTitle);
                 Button btnDownload = null;
@@ -309,19 +309,19 @@ namespace SumatraPDFControlTest
             btnReturn.Visible = true;
         }
 
-        private Button createFileButton(TocEntry fileInfo, PurchasedEbookData purchasedEbookData)
+        private Button createFileButton(TocEntry tocEntry, PurchasedEbookData purchasedEbookData)
         {
             var button = new Button();
             button.Width = 400;
             button.Height = 50;
             button.FlatStyle = FlatStyle.Flat;
-            button.Text = fileInfo.Title;
+            button.Text = tocEntry.Title;
             button.RightToLeft = RightToLeft.Yes;
             button.TextAlign = ContentAlignment.MiddleLeft;
             button.Margin = new Padding(40, 10, 20, 10);
             button.Cursor = System.Windows.Forms.Cursors.Hand;
             button.Paint += new PaintEventHandler(buttonPaint);
-            button.Click += (sender, e) => fileSelected(sender, e, fileInfo.Title, fileInfo.safeFileName, purchasedEbookData);
+            button.Click += (sender, e) => fileSelected(sender, e, tocEntry.Title, tocEntry.safeFileName, purchasedEbookData);
             return button;
         }
 
@@ -339,7 +339,7 @@ namespace SumatraPDFControlTest
                     MessageBoxIcon.None, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
                 return;
             }
-            cretateAndSavePurchasedFile(activationFileName);
+            createAndSaveActivationFile(activationFileName);
             decrypt_And_Read_Zip(fileTitle, safeFileName, purchasedEbookData);
         }
 
@@ -381,7 +381,7 @@ namespace SumatraPDFControlTest
 
         }
 
-        private void cretateAndSavePurchasedFile(string z)
+        private void createAndSaveActivationFile(string activationFileName)
         {
             try
             {
@@ -389,7 +389,7 @@ namespace SumatraPDFControlTest
                 {
                     Directory.CreateDirectory(Omr_Path);
                 }
-                File.WriteAllText(Path.Combine(Omr_Path, z + StringPool.GetPooledString(8511)), StringPool.GetPooledString(1));
+                File.WriteAllText(Path.Combine(Omr_Path, activationFileName + StringPool.GetPooledString(8511)), StringPool.GetPooledString(1));
             }
             catch 
             {
@@ -521,23 +521,23 @@ namespace SumatraPDFControlTest
 
         }
 
-        private PictureBox createPbLoading(int progressBarWidth)
+        private PictureBox createPbLoading(int panelWidth)
         {
             var pictureBox = new PictureBox();
             pictureBox.Width = 32;
             pictureBox.Height = 32;
-            pictureBox.Location = new Point(progressBarWidth / 2 - 15, 90);
+            pictureBox.Location = new Point(panelWidth / 2 - 15, 90);
             pictureBox.Image = ResourceAccessor.loading3;
             pictureBox.Visible = false;
             return pictureBox;
         }
 
-        private Button createBtnDownload(int progressBarWidth)
+        private Button createBtnDownload(int panelWidth)
         {
             var button = new Button();
             button.Width = 50;
             button.Height = 50;
-            button.Location = new Point(progressBarWidth / 2 - 25, 80);
+            button.Location = new Point(panelWidth / 2 - 25, 80);
             button.BackColor = ColorTranslator.FromHtml(StringPool.GetPooledString(9660));
             button.FlatStyle = FlatStyle.Flat;
             button.ForeColor = Color.White;
@@ -546,11 +546,11 @@ namespace SumatraPDFControlTest
             return button;
         }
 
-        private ProgressBar create1Progress3(int progressBarWidth, int index)
+        private ProgressBar createProgressBar(int panelWidth, int index)
         {
             var progressBar = new ProgressBar();
             progressBar.RightToLeft = RightToLeft.No;
-            progressBar.Width = progressBarWidth - 2;
+            progressBar.Width = panelWidth - 2;
             progressBar.Height = 4;
             progressBar.Visible = false;
             progressBar.Location = new Point(1, 0);
@@ -558,7 +558,7 @@ namespace SumatraPDFControlTest
             return progressBar;
         }
 
-        private PictureBox create1Image3(string fileName, int progressBarWidth,int index, int productId)
+        private PictureBox createCoverImage(string fileName, int panelWidth,int index, int productId)
         {
             ProgressBar progressBar= (ProgressBar)pnlEbooks[index].Controls.Find(StringPool.GetPooledString(9675) +index.ToString() , true)[0];
             PictureBox pictureBox = new PictureBox();
@@ -591,7 +591,7 @@ namespace SumatraPDFControlTest
             }
             pictureBox.Width = 123;
             pictureBox.Height = 170;
-            pictureBox.Location = new Point(progressBarWidth / 2 - 61, 20);
+            pictureBox.Location = new Point(panelWidth / 2 - 61, 20);
             return pictureBox;
         }
         public static Bitmap ChangeOpacity(Image image, float opacityvalue)
@@ -678,19 +678,19 @@ namespace SumatraPDFControlTest
         }
 
 
-        private Label createEbookTitle(string eBookTitle, int progressBarWidth)
+        private Label createEbookTitle(string eBookTitle, int panelWidth)
         {
             var label = new Label();
             label.Text = eBookTitle;
             label.AutoSize = false;
-            label.Width = progressBarWidth - 4;
+            label.Width = panelWidth - 4;
             label.Height = 40;
             label.Location = new Point(2, 200);
             label.TextAlign = ContentAlignment.TopCenter;
             return label;
         }
 
-        private Panel create1Ebook()
+        private Panel createEbookPanel()
         {
             var panel = new Panel();
             panel.Paint += new PaintEventHandler(panelPaint);
@@ -710,7 +710,7 @@ namespace SumatraPDFControlTest
         }
 
 
-        private void Form2_Resize(object sender, EventArgs e)
+        private void PurchasedForm_Resize(object sender, EventArgs e)
         {
             this.lblPurchased.Width = this.Width - 40;
             this.lblPurchased.Location = new Point(20, this.lblPurchased.Location.Y);
@@ -903,8 +903,8 @@ namespace SumatraPDFControlTest
             this.ShowInTaskbar = false;
             this.Text = StringPool.GetPooledString(10085);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.PurchasedForm_FormClosing);
-            this.Load += new System.EventHandler(this.Form2_Load);
-            this.Resize += new System.EventHandler(this.Form2_Resize);
+            this.Load += new System.EventHandler(this.PurchasedForm_Load);
+            this.Resize += new System.EventHandler(this.PurchasedForm_Resize);
             this.pnlPurchased1.ResumeLayout(false);
             this.pnlPurchased1.PerformLayout();
             this.pnlPurchased.ResumeLayout(false);

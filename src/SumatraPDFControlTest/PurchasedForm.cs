@@ -59,7 +59,7 @@ namespace SumatraPDFControlTest
             }
             if (!Directory.Exists(Mab_Path))
             {
-                DirectoryInfo d = Directory.CreateDirectory(Mab_Path);
+                Directory.CreateDirectory(Mab_Path);
             }
             
         }
@@ -103,7 +103,7 @@ namespace SumatraPDFControlTest
         {
             if (!Directory.Exists(Omr_Path))
             {
-                DirectoryInfo d = Directory.CreateDirectory(Omr_Path);
+                Directory.CreateDirectory(Omr_Path);
             }
             string clearJson = JsonConvert.SerializeObject(purchasedEbookDataListMerged);
             var key = Tools.sha256(Tools.sha256(Globals.UserID.ToString() + Globals.Hcode +  this.urlGetPurchasInfo)).Remove(32);
@@ -122,7 +122,7 @@ namespace SumatraPDFControlTest
         {
             if (!Directory.Exists(Omr_Path))
             {
-                DirectoryInfo d = Directory.CreateDirectory(Omr_Path);
+                Directory.CreateDirectory(Omr_Path);
             }
             try
             {
@@ -279,7 +279,7 @@ namespace SumatraPDFControlTest
                 downloading[i] = true;
                 if (!Directory.Exists(Mab_Path))
                 {
-                    DirectoryInfo d = Directory.CreateDirectory(Mab_Path);
+                    Directory.CreateDirectory(Mab_Path);
                 }
                 DownloadProgress(Mab_Path, StringPool.GetPooledString(8360) + purchasedEbookData.productID.ToString(), StringPool.GetPooledString(8124) + purchasedEbookData.productID.ToString() + StringPool.GetPooledString(8465), pb, pictureBox, purchasedEbookData.productID, loadingPB, i, btnDownload);
                 btnDownload.Visible = false;
@@ -339,7 +339,7 @@ namespace SumatraPDFControlTest
                     MessageBoxIcon.None, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
                 return;
             }
-            createAndSaveActivationFile(activationFileName);
+            cretateAndSavePurchasedFile(activationFileName);
             decrypt_And_Read_Zip(fileTitle, safeFileName, purchasedEbookData);
         }
 
@@ -381,7 +381,7 @@ namespace SumatraPDFControlTest
 
         }
 
-        private void createAndSaveActivationFile(string activationFileName)
+        private void cretateAndSavePurchasedFile(string z)
         {
             try
             {
@@ -389,7 +389,7 @@ namespace SumatraPDFControlTest
                 {
                     Directory.CreateDirectory(Omr_Path);
                 }
-                File.WriteAllText(Path.Combine(Omr_Path, activationFileName + StringPool.GetPooledString(8511)), StringPool.GetPooledString(1));
+                File.WriteAllText(Path.Combine(Omr_Path, z + StringPool.GetPooledString(8511)), StringPool.GetPooledString(1));
             }
             catch 
             {
@@ -493,7 +493,7 @@ namespace SumatraPDFControlTest
 
                 if (!Directory.Exists(unzipPath))
                 {
-                    DirectoryInfo d = Directory.CreateDirectory(unzipPath);
+                    Directory.CreateDirectory(unzipPath);
                 }
 
                 ZipFile.ExtractToDirectory(zipPath, unzipPath);
@@ -584,7 +584,7 @@ namespace SumatraPDFControlTest
             {
                 if (!Directory.Exists(Img_Path))
                 {
-                    DirectoryInfo d = Directory.CreateDirectory(Img_Path);
+                    Directory.CreateDirectory(Img_Path);
                 }
                 downloadImage(Img_Path, StringPool.GetPooledString(9710) + fileName, StringPool.GetPooledString(9546) + fileName, progressBar,
                 pictureBox, productId);

@@ -473,17 +473,14 @@ namespace SumatraPDFControlTest
         private void DownloadFileCompleted(ProgressBar progressBar,
          PictureBox pictureBox, string tempDownloadPath, int productId, PictureBox loadingPB, int j, Button btnDownload, object sender, AsyncCompletedEventArgs e)
         {
-            if (e.Error != null || e.Cancelled)
+            if (e.Error != null)
             {
                 loadingPB.Visible = false;
                 progressBar.Visible = false;
                 btnDownload.Visible = true;
                 downloading[j] = false;
-                if (e.Error != null)
-                {
-                    System.Windows.Forms.MessageBox.Show(StringPool.GetPooledString(9467) + e.Error.Message, StringPool.GetPooledString(4903), MessageBoxButtons.OK,
+                System.Windows.Forms.MessageBox.Show(StringPool.GetPooledString(9467) + e.Error.Message, StringPool.GetPooledString(4903), MessageBoxButtons.OK,
                  MessageBoxIcon.None);
-                }
                 return;
             }
             try
